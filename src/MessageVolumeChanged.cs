@@ -1,0 +1,8 @@
+[System.Serializable]
+public class MessageVolumeChanged : Message {
+    /// <summary>
+    /// Carries no data; constructing it sends "volumeChanged" immediately.
+    /// </summary>
+    public MessageVolumeChanged() : base("volumeChanged") {
+    }
+}
