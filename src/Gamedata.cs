@@ -78,6 +78,9 @@ public class GameData : MonoBehaviour
 	[NonSerialized]
 	public static bool bTutorialDone;
 
+	[NonSerialized]
+	public static bool bPlayerController;
+
 	public GameObject goGUIObject;
 
 	public GUIController script;

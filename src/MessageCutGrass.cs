@@ -7,4 +7,10 @@ public partial class MessageCutGrass : Message {
     /// Any constructor must chain to Message(String), so creating one sends it.
     /// </summary>
     public int nGridPosition;
+    /// <summary>
+    /// Sent under "cutGrass" plus the cell, so only the tiles of that cell hear it.
+    /// </summary>
+    public MessageCutGrass(int nGridPos) : base("cutGrass" + nGridPos) {
+        nGridPosition = nGridPos;
+    }
 }

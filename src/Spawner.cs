@@ -202,8 +202,9 @@ public class Spawner : MonoBehaviour {
         bSpawningCompleted = true;
     }
     /// <summary>
-    /// Treats each sText entry as one row of nMaxColumns cells, one character per cell. nGridPos
-    /// advances once per cell across the whole walk.
+    /// Builds level GameData.nArcadeLevel from its sText entry: one line per row of the doubled
+    /// grid, each ended by "n", of comma-separated tokens. Cell (row, column) is row *
+    /// GameData.nSize + column, and nMaxRows and nMaxColumns become the level's size.
     /// </summary>
     public virtual IEnumerator SpawnTiles() {
         var nRow = 0;
@@ -216,179 +217,137 @@ public class Spawner : MonoBehaviour {
         var nSpriteTile = 0;
         var nObjectTile = 0;
         var Pos = new Vector3(0,0,0);
-        foreach (var sString in sText) {
-            for (nColumn = 0; nColumn < nMaxColumns; nColumn++) {
-                sTile = Convert.ToString(Convert.ToString(sString[nColumn]));
-                Pos = new Vector3(0,0,0);
+        nMaxColumns = 0;
+        foreach (var sString in sText[GameData.nArcadeLevel - 1].TrimEnd('n').Split('n')) {
+            var sCells = sString.Split(',');
+            for (nColumn = 0; nColumn < sCells.Length; nColumn++) {
+                sTile = Convert.ToString(Convert.ToString(sCells[nColumn]));
+                nGridPos = (nRow * GameData.nSize) + nColumn;
+                // Tiles start nDropDistance above their cell and drop onto it.
+                Pos = new Vector3(Functions.FindXPosition(nGridPos),Functions.FindYPosition(nGridPos) + GameData.nDropDistance,0);
                 nSpriteTile = 0;
                 nObjectTile = 0;
                 // Every cell starts as -9 before its tile is placed.
                 GameData.nGrid[nGridPos] = -9;
                 switch (sTile) {
-                    // Grass kinds go into the tInstance layer and items into tObject; DestroyAll
-                    // clears both.
+                    // Ground and obstacles go into the tInstance layer and items into tObject;
+                    // DestroyAll clears both.
                     case "O":
-                        // Screen position is 64 units right per column and 32 down per row; column
-                        // 2, row 3 gives (128, -96).
-                        Pos = new Vector3((((float) nColumn) * 64f),(((float) nRow) * -32f),0);
-                        tObjectSprites[nGridPos] = SM.AddSprite(SpriteController.sSpriteTag,Vector3.zero,(int) Mud.vMudScale,0,new Color32(255,255,255,(byte) 255));
-                        tObjectSprites[nGridPos].SetPosition(Pos);
-                        tObjectSprites[nGridPos].SetUV(SpriteController.vEmptyUV);
-                        tObject[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoMud,Pos,Quaternion.identity));
-                        tObject[nGridPos].name = (("Mud_" + nRow) + "_") + nColumn;
+                        tInstance[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoMud,Pos,Quaternion.identity));
+                        tInstance[nGridPos].name = (("Mud_" + nRow) + "_") + nColumn;
+                        GameData.nGrid[nGridPos] = 3;
                         break;
                     case "X":
-                        // Each grass cell adds one to GameData.nGridMax.
-                        GameData.nGridMax++;
-                        Pos = new Vector3((((float) nColumn) * 64f),(((float) nRow) * -32f),0);
-                        tInstanceSprites[nGridPos] = SM.AddSprite(SpriteController.sSpriteTag,Vector3.zero,(int) Mud.vMudScale,0,new Color32(255,255,255,(byte) 255));
-                        tInstanceSprites[nGridPos].SetPosition(Pos);
-                        tInstanceSprites[nGridPos].SetUV(SpriteController.vFullGrassUV);
+                        // Each grass cell adds one to GameData.nGrassRemaining.
+                        GameData.nGrassRemaining++;
                         tInstance[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoGrass,Pos,Quaternion.identity));
                         tInstance[nGridPos].name = (("Grass_" + nRow) + "_") + nColumn;
+                        GameData.nGrid[nGridPos] = 1;
                         break;
                     case "x":
-                        GameData.nGridMax++;
-                        Pos = new Vector3((((float) nColumn) * 64f),(((float) nRow) * -32f),0);
-                        tInstanceSprites[nGridPos] = SM.AddSprite(SpriteController.sSpriteTag,Vector3.zero,(int) Mud.vMudScale,0,new Color32(255,255,255,(byte) 255));
-                        tInstanceSprites[nGridPos].SetPosition(Pos);
-                        tInstanceSprites[nGridPos].SetUV(SpriteController.vTallGrassUV);
+                        GameData.nGrassRemaining++;
                         tInstance[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoTallGrass,Pos,Quaternion.identity));
                         tInstance[nGridPos].name = (("TallGrass_" + nRow) + "_") + nColumn;
+                        GameData.nGrid[nGridPos] = 2;
                         break;
                     case "baby":
-                        // Baby grass also adds to nGrassRemaining, which DestroyAll resets to 0.
+                        // Baby grass counts once too; DestroyAll resets the count to 0.
                         GameData.nGrassRemaining++;
-                        GameData.nGridMax++;
-                        Pos = new Vector3((((float) nColumn) * 64f),(((float) nRow) * -32f),0);
-                        tInstanceSprites[nGridPos] = SM.AddSprite(SpriteController.sSpriteTag,Vector3.zero,(int) Mud.vMudScale,0,new Color32(255,255,255,(byte) 255));
-                        tInstanceSprites[nGridPos].SetPosition(Pos);
-                        tInstanceSprites[nGridPos].SetUV(SpriteController.vBabyGrassUV);
                         tInstance[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoBabyGrass,Pos,Quaternion.identity));
                         tInstance[nGridPos].name = (("BabyGrass_" + nRow) + "_") + nColumn;
+                        GameData.nGrid[nGridPos] = 1;
                         break;
                     case "T":
-                        Pos = new Vector3((((float) nColumn) * 64f),(((float) nRow) * -32f),0);
-                        tObjectSprites[nGridPos] = SM.AddSprite(SpriteController.sSpriteTag,Vector3.zero,(int) Mud.vMudScale,0,new Color32(255,255,255,(byte) 255));
-                        tObjectSprites[nGridPos].SetPosition(Pos);
-                        tObjectSprites[nGridPos].SetUV(SpriteController.vTreeUV);
-                        tObject[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoTree,Pos,Quaternion.identity));
-                        tObject[nGridPos].name = (("Tree_" + nRow) + "_") + nColumn;
+                        tInstance[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoTree,Pos,Quaternion.identity));
+                        tInstance[nGridPos].name = (("Tree_" + nRow) + "_") + nColumn;
+                        GameData.nGrid[nGridPos] = -1;
                         break;
                     case "K":
-                        Pos = new Vector3((((float) nColumn) * 64f),(((float) nRow) * -32f),0);
-                        tObjectSprites[nGridPos] = SM.AddSprite(SpriteController.sSpriteTag,Vector3.zero,(int) Mud.vMudScale,0,new Color32(255,255,255,(byte) 255));
-                        tObjectSprites[nGridPos].SetPosition(Pos);
-                        tObjectSprites[nGridPos].SetUV(SpriteController.vKeyUV);
                         tObject[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoKey,Pos,Quaternion.identity));
                         tObject[nGridPos].name = (("Key_" + nRow) + "_") + nColumn;
                         break;
                     case "AX":
-                        Pos = new Vector3((((float) nColumn) * 64f),(((float) nRow) * -32f),0);
-                        tObjectSprites[nGridPos] = SM.AddSprite(SpriteController.sSpriteTag,Vector3.zero,(int) Mud.vMudScale,0,new Color32(255,255,255,(byte) 255));
-                        tObjectSprites[nGridPos].SetPosition(Pos);
-                        tObjectSprites[nGridPos].SetUV(SpriteController.vAxeUV);
                         tObject[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoAxe,Pos,Quaternion.identity));
                         tObject[nGridPos].name = (("Axe_" + nRow) + "_") + nColumn;
                         break;
                     case "rock":
-                        Pos = new Vector3((((float) nColumn) * 64f),(((float) nRow) * -32f),0);
-                        tObjectSprites[nGridPos] = SM.AddSprite(SpriteController.sSpriteTag,Vector3.zero,(int) Mud.vMudScale,0,new Color32(255,255,255,(byte) 255));
-                        tObjectSprites[nGridPos].SetPosition(Pos);
-                        tObjectSprites[nGridPos].SetUV(SpriteController.vRockUV);
-                        tObject[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoRock,Pos,Quaternion.identity));
-                        tObject[nGridPos].name = (("Rock_" + nRow) + "_") + nColumn;
+                        tInstance[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoRock,Pos,Quaternion.identity));
+                        tInstance[nGridPos].name = (("Rock_" + nRow) + "_") + nColumn;
+                        GameData.nGrid[nGridPos] = -2;
                         break;
-                    // F and f share the fence UV and differ only in prefab, west or east.
+                    // F and f differ only in prefab, west or east; both block a step across them.
                     case "F":
-                        Pos = new Vector3((((float) nColumn) * 64f),(((float) nRow) * -32f),0);
-                        tObjectSprites[nGridPos] = SM.AddSprite(SpriteController.sSpriteTag,Vector3.zero,(int) Mud.vMudScale,0,new Color32(255,255,255,(byte) 255));
-                        tObjectSprites[nGridPos].SetPosition(Pos);
-                        tObjectSprites[nGridPos].SetUV(SpriteController.vFenceUV);
-                        tObject[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoFenceWest,Pos,Quaternion.identity));
-                        tObject[nGridPos].name = (("Fence_" + nRow) + "_") + nColumn;
+                        tInstance[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoFenceWest,Pos,Quaternion.identity));
+                        tInstance[nGridPos].name = (("Fence_" + nRow) + "_") + nColumn;
+                        GameData.nGrid[nGridPos] = -3;
                         break;
                     case "f":
-                        Pos = new Vector3((((float) nColumn) * 64f),(((float) nRow) * -32f),0);
-                        tObjectSprites[nGridPos] = SM.AddSprite(SpriteController.sSpriteTag,Vector3.zero,(int) Mud.vMudScale,0,new Color32(255,255,255,(byte) 255));
-                        tObjectSprites[nGridPos].SetPosition(Pos);
-                        tObjectSprites[nGridPos].SetUV(SpriteController.vFenceUV);
-                        tObject[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoFenceEast,Pos,Quaternion.identity));
-                        tObject[nGridPos].name = (("Fence_" + nRow) + "_") + nColumn;
+                        tInstance[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoFenceEast,Pos,Quaternion.identity));
+                        tInstance[nGridPos].name = (("Fence_" + nRow) + "_") + nColumn;
+                        GameData.nGrid[nGridPos] = -3;
                         break;
                     case "S":
-                        Pos = new Vector3((((float) nColumn) * 64f),(((float) nRow) * -32f),0);
-                        tObjectSprites[nGridPos] = SM.AddSprite(SpriteController.sSpriteTag,Vector3.zero,(int) Mud.vMudScale,0,new Color32(255,255,255,(byte) 255));
-                        tObjectSprites[nGridPos].SetPosition(Pos);
-                        tObjectSprites[nGridPos].SetUV(SpriteController.vSeedUV);
                         tObject[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoSeed,Pos,Quaternion.identity));
                         tObject[nGridPos].name = (("Seed_" + nRow) + "_") + nColumn;
                         break;
                     // Gl and Gr use the locked-gate prefab, while gL and gR use the directional
-                    // one. Left and right variants share the same name prefixes.
+                    // one. Left and right variants share the same name prefixes. A one-way gate
+                    // opens for a step in direction (nDirection + 2) % 4: gL from its left, gR
+                    // from its right.
                     case "Gl":
-                        Pos = new Vector3((((float) nColumn) * 64f),(((float) nRow) * -32f),0);
-                        tObjectSprites[nGridPos] = SM.AddSprite(SpriteController.sSpriteTag,Vector3.zero,(int) Mud.vMudScale,0,new Color32(255,255,255,(byte) 255));
-                        tObjectSprites[nGridPos].SetPosition(Pos);
-                        tObjectSprites[nGridPos].SetUV(SpriteController.vGateKeyLeftUV);
-                        tObject[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoGateLocked,Pos,Quaternion.identity));
-                        tObject[nGridPos].name = (("GateLeft_" + nRow) + "_") + nColumn;
+                        tInstance[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoGateLocked,Pos,Quaternion.identity));
+                        tInstance[nGridPos].name = (("GateLeft_" + nRow) + "_") + nColumn;
+                        tInstance[nGridPos].GetComponent<BehaviorGrass>().nDirection = 0;
+                        GameData.nGrid[nGridPos] = -4;
                         break;
                     case "gL":
-                        Pos = new Vector3((((float) nColumn) * 64f),(((float) nRow) * -32f),0);
-                        tObjectSprites[nGridPos] = SM.AddSprite(SpriteController.sSpriteTag,Vector3.zero,(int) Mud.vMudScale,0,new Color32(255,255,255,(byte) 255));
-                        tObjectSprites[nGridPos].SetPosition(Pos);
-                        tObjectSprites[nGridPos].SetUV(SpriteController.vGateLeftUV);
-                        tObject[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoGateDirectional,Pos,Quaternion.identity));
-                        tObject[nGridPos].name = (("GateLeft_" + nRow) + "_") + nColumn;
+                        tInstance[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoGateDirectional,Pos,Quaternion.identity));
+                        tInstance[nGridPos].name = (("GateLeft_" + nRow) + "_") + nColumn;
+                        tInstance[nGridPos].GetComponent<BehaviorGrass>().nDirection = 3;
+                        GameData.nGrid[nGridPos] = -5;
                         break;
                     case "Gr":
-                        Pos = new Vector3((((float) nColumn) * 64f),(((float) nRow) * -32f),0);
-                        tObjectSprites[nGridPos] = SM.AddSprite(SpriteController.sSpriteTag,Vector3.zero,(int) Mud.vMudScale,0,new Color32(255,255,255,(byte) 255));
-                        tObjectSprites[nGridPos].SetPosition(Pos);
-                        tObjectSprites[nGridPos].SetUV(SpriteController.vGateKeyRightUV);
-                        tObject[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoGateLocked,Pos,Quaternion.identity));
-                        tObject[nGridPos].name = (("GateRight_" + nRow) + "_") + nColumn;
+                        tInstance[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoGateLocked,Pos,Quaternion.identity));
+                        tInstance[nGridPos].name = (("GateRight_" + nRow) + "_") + nColumn;
+                        tInstance[nGridPos].GetComponent<BehaviorGrass>().nDirection = 1;
+                        GameData.nGrid[nGridPos] = -4;
                         break;
                     case "gR":
-                        Pos = new Vector3((((float) nColumn) * 64f),(((float) nRow) * -32f),0);
-                        tObjectSprites[nGridPos] = SM.AddSprite(SpriteController.sSpriteTag,Vector3.zero,(int) Mud.vMudScale,0,new Color32(255,255,255,(byte) 255));
-                        tObjectSprites[nGridPos].SetPosition(Pos);
-                        tObjectSprites[nGridPos].SetUV(SpriteController.vGateRightUV);
-                        tObject[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoGateDirectional,Pos,Quaternion.identity));
-                        tObject[nGridPos].name = (("GateRight_" + nRow) + "_") + nColumn;
+                        tInstance[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoGateDirectional,Pos,Quaternion.identity));
+                        tInstance[nGridPos].name = (("GateRight_" + nRow) + "_") + nColumn;
+                        tInstance[nGridPos].GetComponent<BehaviorGrass>().nDirection = 1;
+                        GameData.nGrid[nGridPos] = -5;
                         break;
-                    // Any unmatched character destroys the tLawnMower object. The Find fallback
-                    // runs when the reference compares equal to null.
+                    // Any other token, as an empty one, leaves the cell empty (-9).
                     default:
-                    {
-                        var tLawnMower1 = ((GameObject) tLawnMower.gameObject);
-                        if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(tLawnMower1,null)) {
-                            tLawnMower = ((GameObject) GameObject.Find("_LawnmowerController"));
-                        }
-                        UnityEngine.Object.Destroy(tLawnMower.gameObject);
                         break;
-                    }
                 }
-                nGridPos++;
+                // K, S and AX lie on a cut-grass tile, hidden until the item is taken.
+                if (tObject[nGridPos]) {
+                    tInstance[nGridPos] = ((GameObject) UnityEngine.Object.Instantiate(tIsoCutGrass,Pos,Quaternion.identity));
+                    GameData.nGrid[nGridPos] = 0;
+                    SpriteController.CreateSprites(tInstance[nGridPos],nGridPos);
+                    tInstanceSprites[nGridPos].hidden = true;
+                    SpriteController.CreateSprites(tObject[nGridPos],nGridPos);
+                } else if (tInstance[nGridPos]) {
+                    SpriteController.CreateSprites(tInstance[nGridPos],nGridPos);
+                }
             }
+            nMaxColumns = Math.Max(nMaxColumns,nColumn);
             nRow++;
         }
-        // Shows the player and mower sprites hidden by DestroyAll at the start cells given by
-        // GameData.nPCol/nPRow and nLCol/nLRow.
-        if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(GameData.goPlayerSprite,null)) {
-            GameData.goPlayerSprite.hidden = false;
-            GameData.goPlayerSprite.SetPosition(new Vector3((((float) GameData.nPCol) * 64f),(((float) GameData.nPRow) * -32f),0));
-        }
-        if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(GameData.goLawnmowerSprite,null)) {
-            GameData.goLawnmowerSprite.hidden = false;
-            GameData.goLawnmowerSprite.SetPosition(new Vector3((((float) GameData.nLCol) * 64f),(((float) GameData.nLRow) * -32f),0));
-        }
+        nMaxRows = nRow;
+        // Puts the player and mower on the level's start cells and shows them: CreatePlayerSprites
+        // makes their sprites on the first spawn and shows the ones DestroyAll hid after that.
+        GameData.ResetPlayerPosition(GameData.nPGridPos[GameData.nArcadeLevel - 1]);
+        GameData.ResetLawnmowerPosition(GameData.nLGridPos[GameData.nArcadeLevel - 1]);
+        SpriteController.CreatePlayerSprites();
         if (GameData.bPlayerController) {
             // Clears the last swipe direction so the new level starts stopped.
             SwipeControls.sLastDirection = SwipeControls.sStopped;
         }
-        new MessageCenterCameraOnPlayer(global::Main.vPlayerPos);
+        new MessageCenterCameraOnPlayer(GameData.goPlayerObject.transform.position);
+        new MessageSpawningComplete(nMaxColumns,nMaxRows);
         yield break;
     }
     public virtual void _SpawnGrass(MessageSpawnGrass msg) {

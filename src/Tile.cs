@@ -1,8 +1,9 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// Holds per-tile grid and direction data set in the inspector or by other scripts; it has no
-/// behaviour of its own.
+/// behaviour of its own, only the hooks a tile kind overrides.
 /// </summary>
 public class Tile : MonoBehaviour
 {
@@ -13,7 +14,27 @@ public class Tile : MonoBehaviour
 	public GameObject LawnMowerObject;
 	public GameObject PlayerObject;
 	
-	public void Awake(){}
+	public virtual void Awake(){}
 	
-	public void Start(){}
+	public virtual void Start(){}
+	
+	public virtual void Update(){}
+	
+	public virtual IEnumerator _DropTiles(MessageDropTiles msg){ return null; }
+	
+	public virtual void _CutGrass(MessageCutGrass msg){}
+	
+	public virtual void _PlantSeed(){}
+	
+	public virtual void Axe(){}
+	
+	public virtual void Grass(){}
+	
+	public virtual void Gravel(){}
+	
+	public virtual void Key(){}
+	
+	public virtual void Seed(){}
+	
+	public virtual void OnClick(){}
 }

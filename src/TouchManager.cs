@@ -88,6 +88,7 @@ public class TouchManager : MonoBehaviour
 			else if(phase == TouchPhase.Ended)		// If the finger has left the screen
 			{
 				if(NoTouch() == true) return;
+				if(!bMoved) new MessageClickOpenGate();	// a touch that didn't move taps the field
 				Debug.Log("X: " + startPos.x + ", Y: " + startPos.y);
 				longTouchActivated = false;
 				longTouchStarted = false;
