@@ -97,7 +97,10 @@ public class LevelTests : SceneTest
 	[Fact]
 	public void LevelTwoTakesAKeyThroughItsGateAndASeedForTheMudTheMowerCantCross()
 	{
-		Run("tap levelButtons 1", "Down");
+		Run("tap levelButtons 1");
+		Sounds();
+		Run("Down");
+		Assert.Equal(new[] { "keySound" }, Sounds());
 		Assert.Equal(1, GameData.nKeys);
 		Assert.True(Spawner.tObjectSprites[Tile(1, 2)].hidden);
 		Assert.False(Spawner.tInstanceSprites[Tile(1, 2)].hidden);
@@ -114,7 +117,11 @@ public class LevelTests : SceneTest
 		Run("Space", "Down", "Space");
 		Assert.Equal(0, GameData.nSeeds);
 		Assert.Equal("CutGrass", Spawner.tInstance[Tile(3, 3)].tag);
-		Run("Up", "Space", "Down", "Right", "Right");
+		Run("Up", "Space", "Down");
+		Sounds();
+		Run("Right");
+		Assert.Equal(new[] { "openLockedGateSwingSound" }, Sounds());
+		Run("Right");
 		Assert.Equal(12, GameData.nGameState);
 		Assert.Equal(17, PlayerPrefs.GetInt("Moves Level 2"));
 		Assert.Equal(new[] { 1, 1, 1, 2 }, new[] { "Keys Collected", "Seeds Collected", "Seeds Planted", "Gates Opened" }.Select(PlayerPrefs.GetInt));
