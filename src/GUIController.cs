@@ -77,6 +77,7 @@ public class GUIController : MonoBehaviour
 	public void Start()
 	{
 		Messenger.instance.Listen("gotOrUsedItem", this);
+		Messenger.instance.Listen("spawningComplete", this);
 		ChangeGameState(1);
 	}
 	
@@ -126,6 +127,12 @@ public class GUIController : MonoBehaviour
 					new MessagePlaySound(GameData.nCurrentMedal + "Chime");
 				break;
 		}
+	}
+	
+	// A new level starts with no items: the icons of the last one go.
+	public void _SpawningComplete(MessageSpawningComplete msg)
+	{
+		_GotOrUsedItem(null);
 	}
 	
 	// One icon for each key and seed held, and the axe once found; only during play.

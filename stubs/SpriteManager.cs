@@ -6,8 +6,6 @@ using UnityEngine;
 public class Sprite
 {
 	public GameObject client;
-	public float width;
-	public float height;
 	public Vector2 lowerLeftUV;
 	public int drawLayer;
 	public bool hidden;
@@ -26,8 +24,6 @@ public class SpriteManager : MonoBehaviour
 	{
 		Sprite sprite = new Sprite();
 		sprite.client = client;
-		sprite.width = width;
-		sprite.height = height;
 		sprite.lowerLeftUV = PixelCoordToUVCoord(left, bottom);
 		sprites.Add(sprite);
 		return sprite;

@@ -253,7 +253,7 @@ namespace UnityEngine
 	{
 		public static List<GameObject> objects = new List<GameObject>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
-		public static int frameCount;
+		internal static int frameCount;
 
 		public static bool bCoroutinesRunning { get { return coroutines.Count > 0; } }
 
@@ -289,7 +289,7 @@ namespace UnityEngine
 		/// <summary>
 		/// Invokes by reflection and lets the script's own exception through as it was thrown.
 		/// </summary>
-		public static object Invoke(MethodBase method, object target, object[] args)
+		internal static object Invoke(MethodBase method, object target, object[] args)
 		{
 			try
 			{

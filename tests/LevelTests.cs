@@ -147,6 +147,8 @@ public class LevelTests : SceneTest
 		Run("Left", "Down", "Right", "Right", "Right", "Right");
 		Assert.Equal(12, GameData.nGameState);
 		Assert.Equal(3, GameData.nMedalEarned[3]);
+		Run("tap levelButtons 0");
+		Assert.True(GUIController.axeGUI.hidden);
 	}
 
 	[Fact]
