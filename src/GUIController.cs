@@ -129,10 +129,12 @@ public class GUIController : MonoBehaviour
 		}
 	}
 	
-	// A new level starts with no items: the icons of the last one go.
+	// A new level starts with no items: the icons of the last one go, and the lawnmower button
+	// shows the start cells.
 	public void _SpawningComplete(MessageSpawningComplete msg)
 	{
 		_GotOrUsedItem(null);
+		Movement.LawnmowerUIButton();
 	}
 	
 	// One icon for each key and seed held, and the axe once found; only during play.

@@ -74,6 +74,7 @@ public class StartTests : SceneTest
 		Assert.Equal(11, GameData.nGameState);
 		Assert.Equal(0, LawnMowerStats.nTotalMoves);
 		Assert.Equal(9, GameData.nGrassRemaining);
+		Assert.True(GUIController.lawnmowerButton.state == 0 && GUIController.lawnmowerButton.disabled);
 		Assert.Equal(33, PlayerLoop.objects.Count(o => o.activeSelf && o.GetComponent<BehaviorGrass>()));
 		Assert.Equal(33 + 2, Scene<SpriteManager>("_SpriteManager").sprites.Count);
 		Assert.Empty(Sounds());
