@@ -499,7 +499,7 @@ public class Movement : MonoBehaviour
 		    }     
 		    
 		    //Fill diagonal and *attached* third layer portions of iterated match array   ((Top-Right))
-		    if(!((nGridPosition + GameData.nDirectionalValue[1]) % GameData.nSize >= GameData.nSize * GameData.nSize))
+		    if((nGridPosition + GameData.nDirectionalValue[1]) % GameData.nSize >= 2)
 		    {
 		        //add new adjcacient tiles
 		        nAdjacentGrid[9] = nGridPosition + GameData.nDirectionalValue[0] + GameData.nDirectionalValue[1];

@@ -82,7 +82,7 @@ public class Spawner : MonoBehaviour {
     public static IEnumerator DestroyAll() {
         if (bSpawningCompleted) {
             for (var nRow = 0; nRow < nMaxRows; nRow++) {
-                for (var nColumn = 0; nColumn <= nMaxColumns; nColumn++) {
+                for (var nColumn = 0; nColumn < nMaxColumns; nColumn++) {
                     // Row-major index: with nSize 10, row 2 and column 3 give cell 23.
                     var nGridPosition = (nRow * GameData.nSize) + nColumn;
                     if (tInstance[nGridPosition]) {

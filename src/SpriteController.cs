@@ -356,8 +356,8 @@ public class SpriteController : MonoBehaviour
 
 		for(int i=0; i < Spawner.nMaxRows; i++)
 		{
-			// This uses <= so the loop runs one column past nMaxColumns; the index is row*nSize+p.
-			for(int p=0; p <= Spawner.nMaxColumns; p ++)
+			// nMaxColumns is the level's column count; the index is row*nSize+p.
+			for(int p=0; p < Spawner.nMaxColumns; p ++)
 			{
 				nIndex = (i*GameData.nSize) + p;
 				spIndex = Spawner.tInstanceSprites[nIndex];

@@ -32,6 +32,29 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
+	public void ALevelAsWideAndTallAsTheGridIsLitWithinItsRowsAndClearedForTheNext()
+	{
+		// Level 1's start cells; grass at grid columns 2 and 4 of row 2, a fence at column 1.
+		string[] sRows = Enumerable.Repeat(new string(',', GameData.nSize - 1), GameData.nSize).ToArray();
+		sRows[2] = ",f,X,,X" + new string(',', GameData.nSize - 5);
+		Spawner.sText[0] = string.Join("n", sRows);
+		Run("tap levelButtons 0");
+		Assert.Equal(GameData.nSize, Spawner.nMaxColumns);
+
+		// At night, a player at the right edge lights no tile of the row's left end.
+		GameData.nNightMode = 1;
+		GameData.ResetPlayerPosition(Tile(30, 1));
+		SpriteController.RefreshAllSpriteColor();
+		PlayerLoop.RunFrame();
+		Assert.Equal(SpriteController.cColor[3], Spawner.tInstanceSprites[Tile(0, 1) + 1].color);
+
+		GameData.nNightMode = 0;
+		GameData.ResetPlayerPosition(Tile(2, 1));
+		Run("Left", "Space", "Right", "tap levelButtons 1");
+		Assert.Equal(9, GameData.nGrassRemaining);
+	}
+
+	[Fact]
 	public void ArrowKeysStepATileWhereFencesAndTallGrassWithoutTheMowerStopThePlayer()
 	{
 		Run("tap levelButtons 1", "Up", "Left");
