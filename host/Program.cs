@@ -100,7 +100,6 @@ public static class Host
 		GameObject meshObject = Make("_MeshFixTarget", typeof(MeshRenderer));
 		MeshRenderer meshRenderer = meshObject.GetComponent<MeshRenderer>();
 		meshRenderer.materials = new Material[8];
-		for (int i = 0; i < meshRenderer.materials.Length; i++) meshRenderer.materials[i] = new Material();
 		Make("_MeshFix", typeof(MeshFix)).GetComponent<MeshFix>().goObject = meshObject;
 
 		// The scene is loaded: everything but the prefabs wakes, in the order above.

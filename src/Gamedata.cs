@@ -461,7 +461,9 @@ public class MeshFix : MonoBehaviour
 		filter = (MeshFilter)goObject.GetComponent(typeof(MeshFilter));
 		filter.mesh = m;
 		mRenderer = (MeshRenderer)goObject.GetComponent(typeof(MeshRenderer));
-		mRenderer.bounds.SetMinMax(new Vector3(-10000, -10000, -10000), new Vector3(10000, 10000, 10000));
+		Bounds rendererBounds = mRenderer.bounds;
+		rendererBounds.SetMinMax(new Vector3(-10000, -10000, -10000), new Vector3(10000, 10000, 10000));
+		mRenderer.bounds = rendererBounds;
 		m.bounds.SetMinMax(new Vector3(-10000, -10000, -10000), new Vector3(10000, 10000, 10000));
 		m.RecalculateBounds();
 		Material[] mats = new Material[8] { (Material)Resources.Load("UIToolkitMaterial 0", typeof(Material)), (Material)Resources.Load("UIToolkitMaterial 1", typeof(Material)), (Material)Resources.Load("UIToolkitMaterial 2", typeof(Material)), (Material)Resources.Load("UIToolkitMaterial 3", typeof(Material)), (Material)Resources.Load("UIToolkitMaterial 4", typeof(Material)), (Material)Resources.Load("UIToolkitMaterial 5", typeof(Material)), (Material)Resources.Load("UIToolkitMaterial 6", typeof(Material)), (Material)Resources.Load("SpriteSheet", typeof(Material))};
@@ -469,12 +471,14 @@ public class MeshFix : MonoBehaviour
 		m.subMeshCount = 8;
 		int i;
 		// The loop is bounded by the renderer's material count, so mats must hold at least that
-		// many entries.
+		// many entries. The renderer hands out a copy of its materials, so the copy is set back.
+		Material[] rendererMats = mRenderer.materials;
 		for (i = 0; i < mRenderer.materials.Length; i++)
 		{
 			m.SetTriangles(triangles, i);
-			mRenderer.materials[i] = mats[i];
+			rendererMats[i] = mats[i];
 		}
+		mRenderer.materials = rendererMats;
 	}
 
 	public virtual void Update()

@@ -259,7 +259,9 @@ namespace UnityEngine
 
 	public class MeshRenderer : Component
 	{
-		public Material[] materials = new Material[0];
+		// As in the engine, reading the array gives a copy: a changed slot holds once it is set back.
+		Material[] aMaterials = new Material[0];
+		public Material[] materials { get { return (Material[])aMaterials.Clone(); } set { aMaterials = (Material[])value.Clone(); } }
 		public Bounds bounds;
 	}
 
