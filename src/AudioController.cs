@@ -152,13 +152,13 @@ public class AudioController : MonoBehaviour
                 }
                 break;
             case "Gate":
-            // "Gate" and "LockedGate" play the swing clip, and "LockedGateSwing" plays the gate
+            // "Gate" and "LockedGate" play the gate clip, and "LockedGateSwing" plays the swing
             // clip; each case label maps to the clip named there.
             case "LockedGate":
-                effectSource.PlayOneShot(openLockedGateSwingSound);
+                effectSource.PlayOneShot(openLockedGateSound);
                 break;
             case "LockedGateSwing":
-                effectSource.PlayOneShot(openLockedGateSound);
+                effectSource.PlayOneShot(openLockedGateSwingSound);
                 break;
             case "MenuClick":
                 effectSource.PlayOneShot(menuClick);

@@ -83,7 +83,7 @@ public class Movement : MonoBehaviour
 			// Only the head of the queue is checked; each branch tests the grid bound for that
 			// direction and that the destination tile is not -9. A direction that fails every test
 			// leaves nDirection at 0, which MovementControl treats as no move.
-			if (GameData.nDirectionalValue[(int)nMovePath[0]] == GameData.nDirectionalValue[1] && !(nGridPosition + GameData.nDirectionalValue[1] >= Mathf.Pow(GameData.nSize, 2)) && GameData.nGrid[nGridPosition + GameData.nDirectionalValue[1]] != -9)
+			if (GameData.nDirectionalValue[(int)nMovePath[0]] == GameData.nDirectionalValue[1] && nGridPosition % GameData.nSize + GameData.nDirectionalValue[1] < GameData.nSize && GameData.nGrid[nGridPosition + GameData.nDirectionalValue[1]] != -9)
 			{
 				nDirection = GameData.nDirectionalValue[1];
 			}

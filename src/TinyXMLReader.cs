@@ -36,10 +36,13 @@ public class TinyXMLReader {
         } else {
             isOpeningTag = true;
         }
-        // Content is the trimmed text up to the next '<'; with none after, the length goes
-        // negative and Substring throws. Closing tags keep the previous content.
+        // Content is the trimmed text up to the next '<', or to the end when none follows.
+        // Closing tags keep the previous content.
         if (isOpeningTag) {
             int start = xmlString.IndexOf("<",idx);
+            if (start == -1) {
+                start = xmlString.Length;
+            }
             content = xmlString.Substring((idx + 1),((start - idx) - 1));
             content = content.Trim();
         }

@@ -131,7 +131,7 @@ public class LevelTests : SceneTest
 		Run("Up", "Right", "Space", "Left", "Down", "Down", "Right", "Up");
 		Sounds();
 		Run("Right");
-		Assert.Equal(new[] { "openLockedGateSound" }, Sounds());
+		Assert.Equal(new[] { "openLockedGateSwingSound" }, Sounds());
 		Assert.Equal(0, GameData.nKeys);
 		Assert.True(GUIController.keyGUI[0].hidden);
 		Run("Right", "Up", "Right", "Down", "Left", "Down");
@@ -143,7 +143,7 @@ public class LevelTests : SceneTest
 		Run("Up", "Space", "Down");
 		Sounds();
 		Run("Right");
-		Assert.Equal(new[] { "openLockedGateSwingSound" }, Sounds());
+		Assert.Equal(new[] { "openLockedGateSound" }, Sounds());
 		Run("Right");
 		Assert.Equal(12, GameData.nGameState);
 		Assert.Equal(17, PlayerPrefs.GetInt("Moves Level 2"));
