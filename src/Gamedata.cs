@@ -473,7 +473,7 @@ public class MeshFix : MonoBehaviour
 		// The loop is bounded by the renderer's material count, so mats must hold at least that
 		// many entries. The renderer hands out a copy of its materials, so the copy is set back.
 		Material[] rendererMats = mRenderer.materials;
-		for (i = 0; i < mRenderer.materials.Length; i++)
+		for (i = 0; i < rendererMats.Length; i++)
 		{
 			m.SetTriangles(triangles, i);
 			rendererMats[i] = mats[i];
