@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityScript.Lang;
 
 [System.Serializable]
 public class Message {
@@ -9,7 +8,7 @@ public class Message {
     public Message(String type) {
         listenerType = type;
         // "_" plus the class name after seven characters: MessageDropTiles gives "_DropTiles".
-        functionName = ("_" + UnityRuntimeServices.GetTypeOf(this).ToString().Substring(7));
+        functionName = ("_" + GetType().ToString().Substring(7));
         // Send runs before any subclass constructor body assigns its fields.
         Messenger.instance.Send(this);
     }

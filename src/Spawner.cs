@@ -139,10 +139,8 @@ public class Spawner : MonoBehaviour {
     /// accumulate in sText[nI], and its goals and start cells are stored under the same index.
     /// </summary>
     public virtual void ReadFile() {
-        object fic = null;
         int nI = 0;
-        fic = LevelData.sLevelString;
-        TinyXMLReader xmlReader = new TinyXMLReader(((String) (fic is String ? fic : Boo.Lang.Runtime.RuntimeServices.Coerce(fic,typeof(String)))));
+        TinyXMLReader xmlReader = new TinyXMLReader(LevelData.sLevelString);
         while (xmlReader.Read())
         if (xmlReader.tagName == "Level" && xmlReader.isOpeningTag) {
             // Reads children until the matching closing Level tag; only opening tags are acted on.
@@ -150,7 +148,7 @@ public class Spawner : MonoBehaviour {
             if (xmlReader.isOpeningTag) {
                 switch (xmlReader.tagName) {
                     case "Row":
-                        sText[nI] = Boo.Lang.Runtime.RuntimeServices.op_Addition(sText[nI],Boo.Lang.Runtime.RuntimeServices.op_Addition(xmlReader.content,"n"));
+                        sText[nI] += xmlReader.content + "n";
                         break;
                     case "Gold":
                         // Gold, Silver and Bronze fill nMovesGoal rows 2, 1 and 0. Non-numeric

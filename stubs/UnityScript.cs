@@ -1,7 +1,5 @@
-// Stand-ins for the language runtimes the scripts were compiled against: UnityScript's Array and
-// type lookup, and Boo's runtime services. Neither is served as a package; only the members the
-// game calls are here.
-using System;
+// Stand-in for the language runtime the scripts were compiled against: UnityScript's Array. It is
+// not served as a package; only the members the game calls are here.
 using System.Collections.Generic;
 
 namespace UnityScript.Lang
@@ -28,23 +26,5 @@ namespace UnityScript.Lang
 			items.RemoveAt(0);
 			return first;
 		}
-	}
-
-	public static class UnityRuntimeServices
-	{
-		public static Type GetTypeOf(object o) { return o.GetType(); }
-	}
-}
-
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		public static object Coerce(object value, Type toType)
-		{
-			return value == null || toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType);
-		}
-
-		public static string op_Addition(string lhs, string rhs) { return lhs + rhs; }
 	}
 }
