@@ -36,11 +36,9 @@ public class Follow : MonoBehaviour {
 	}
 	
 	public virtual void _MoveMower(MessageMoveMower msg) {
-		int size = 4;
+		int size = GameData.nIsoGridSize;
 		int directionalValueX = 0;
 		int directionalValueY = 0;
-		float fNavTank = 0;
-		int layerValue = -1;
 		nFacingDirection = msg.nDirection;
 		
 		if (msg.nDirection == nDirectionalValue[0]) {
@@ -72,11 +70,10 @@ public class Follow : MonoBehaviour {
 	public virtual void MovementControl() {}
 	
 	public virtual void IsometricMovement(int nDir) {
-		int size = 4;
+		int size = GameData.nIsoGridSize;
 		int directionalValueX = 0;
 		int directionalValueY = 0;
 		float fNavTank = 0;
-		int layerValue = -1;
 		
 		// Row stride is 20 here, so cases -20 and 20 move by one row.
 		switch (nDir) {
@@ -84,25 +81,21 @@ public class Follow : MonoBehaviour {
 				directionalValueX = 2;
 				directionalValueY = 1;
 				fNavTank = -0.1F;
-				layerValue = 0;
 				break;
 			case 1:
 				directionalValueX = 2;
 				directionalValueY = -1;
 				fNavTank = 0.1F;
-				layerValue = 1;
 				break;
 			case 20:
 				directionalValueX = -2;
 				directionalValueY = -1;
 				fNavTank = 0.1F;
-				layerValue = 2;
 				break;
 			case -1:
 				directionalValueX = -2;
 				directionalValueY = 1;
 				fNavTank = -0.1F;
-				layerValue = 3;
 				break;
 			default:
 				break;

@@ -40,10 +40,10 @@ public class Spawner : MonoBehaviour {
     /// Each grid array holds GameData.nSize squared cells; Mathf.Pow works in float, so the result
     /// is cast back to int.
     /// </summary>
-    [NonSerialized] public static GameObject[] tInstance = new GameObject[(int) Mathf.Pow((float) GameData.nSize,(float) 2)];
-    [NonSerialized] public static Sprite[] tInstanceSprites = new Sprite[(int) Mathf.Pow((float) GameData.nSize,(float) 2)];
-    [NonSerialized] public static GameObject[] tObject = new GameObject[(int) Mathf.Pow((float) GameData.nSize,(float) 2)];
-    [NonSerialized] public static Sprite[] tObjectSprites = new Sprite[(int) Mathf.Pow((float) GameData.nSize,(float) 2)];
+    [NonSerialized] public static GameObject[] tInstance = new GameObject[(int) Mathf.Pow(GameData.nSize,2)];
+    [NonSerialized] public static Sprite[] tInstanceSprites = new Sprite[(int) Mathf.Pow(GameData.nSize,2)];
+    [NonSerialized] public static GameObject[] tObject = new GameObject[(int) Mathf.Pow(GameData.nSize,2)];
+    [NonSerialized] public static Sprite[] tObjectSprites = new Sprite[(int) Mathf.Pow(GameData.nSize,2)];
     public int nIsoGridSize;
     /// <summary>
     /// One entry per Level element read by ReadFile, so at most 60 levels fit.
@@ -61,8 +61,8 @@ public class Spawner : MonoBehaviour {
         SM = ((SpriteManager) smGameObject.GetComponent("SpriteManager"));
         // Player and mower are instantiated once at the origin; their sprites are placed later by
         // SpawnTiles.
-        goPlayerObject = ((GameObject) ((Transform) UnityEngine.Object.Instantiate(tPlayer,new Vector3(0,0,0),Quaternion.identity)).gameObject);
-        goLawnmowerObject = ((GameObject) ((Transform) UnityEngine.Object.Instantiate(tLawnmower,new Vector3(0,0,0),Quaternion.identity)).gameObject);
+        goPlayerObject = ((Transform) UnityEngine.Object.Instantiate(tPlayer,new Vector3(0,0,0),Quaternion.identity)).gameObject;
+        goLawnmowerObject = ((Transform) UnityEngine.Object.Instantiate(tLawnmower,new Vector3(0,0,0),Quaternion.identity)).gameObject;
     }
     public virtual void Start() {
         // Message builds handler names as "_" plus the class name after "Message", so
@@ -86,8 +86,7 @@ public class Spawner : MonoBehaviour {
                     // Row-major index: with nSize 10, row 2 and column 3 give cell 23.
                     var nGridPosition = (nRow * GameData.nSize) + nColumn;
                     if (tInstance[nGridPosition]) {
-                        var tIsoDestroy = tInstance[nGridPosition];
-                        UnityEngine.Object.Destroy(tIsoDestroy.gameObject);
+                        UnityEngine.Object.Destroy(tInstance[nGridPosition]);
                         // -9 marks an empty cell; SpawnTiles writes the same value before placing
                         // a tile.
                         GameData.nGrid[nGridPosition] = -9;
@@ -99,8 +98,7 @@ public class Spawner : MonoBehaviour {
                         tInstanceSprites[nGridPosition] = null;
                     }
                     if (tObject[nGridPosition]) {
-                        var tIsoDestroy1 = tObject[nGridPosition];
-                        UnityEngine.Object.Destroy(tIsoDestroy1.gameObject);
+                        UnityEngine.Object.Destroy(tObject[nGridPosition]);
                         tObject[nGridPosition] = null;
                     }
                     if (tObjectSprites[nGridPosition] != null) {
@@ -208,23 +206,16 @@ public class Spawner : MonoBehaviour {
         var nRow = 0;
         var nColumn = 0;
         var nGridPos = 0;
-        var nObject = 0;
-        var bFlip = false;
         var sTile = string.Empty;
-        var nTile = 0;
-        var nSpriteTile = 0;
-        var nObjectTile = 0;
         var Pos = new Vector3(0,0,0);
         nMaxColumns = 0;
         foreach (var sString in sText[GameData.nArcadeLevel - 1].TrimEnd('n').Split('n')) {
             var sCells = sString.Split(',');
             for (nColumn = 0; nColumn < sCells.Length; nColumn++) {
-                sTile = Convert.ToString(Convert.ToString(sCells[nColumn]));
+                sTile = sCells[nColumn];
                 nGridPos = (nRow * GameData.nSize) + nColumn;
                 // Tiles start nDropDistance above their cell and drop onto it.
                 Pos = new Vector3(Functions.FindXPosition(nGridPos),Functions.FindYPosition(nGridPos) + GameData.nDropDistance,0);
-                nSpriteTile = 0;
-                nObjectTile = 0;
                 // Every cell starts as -9 before its tile is placed.
                 GameData.nGrid[nGridPos] = -9;
                 switch (sTile) {
