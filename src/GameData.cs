@@ -15,7 +15,7 @@ public class GameData : MonoBehaviour
 	public static int nSize = 61;
 
 	[NonSerialized]
-	public static int[] nDirectionalValue = { (int)((-2) * nSize), 2, (int)(2 * nSize), -2 };
+	public static int[] nDirectionalValue = { -2 * nSize, 2, 2 * nSize, -2 };
 
 	[NonSerialized]
 	public static int nDropDistance = 200;
@@ -144,11 +144,11 @@ public class GameData : MonoBehaviour
 	public static void LoadPlayerPrefs()
 	{
 		CheckUpdate();
-		AudioController.volumeState = (int)PlayerPrefs.GetInt("Volume State");
+		AudioController.volumeState = PlayerPrefs.GetInt("Volume State");
 		new MessageVolumeChanged();
 		GUIController.soundGUI.state = AudioController.volumeState;
-		GUIController.levelSelectPage = (int)PlayerPrefs.GetInt("Level Select Page");
-		GUIController.optionLeftDPad.state = (int)PlayerPrefs.GetInt("Options: DPad");
+		GUIController.levelSelectPage = PlayerPrefs.GetInt("Level Select Page");
+		GUIController.optionLeftDPad.state = PlayerPrefs.GetInt("Options: DPad");
 		// State 0 keeps the offset at 0. The formulas below then put the d-pad on the right side
 		// of the screen and the key, seed, axe and mower controls on the left. State 1 swaps both
 		// sides.
@@ -164,21 +164,21 @@ public class GameData : MonoBehaviour
 		// Example with nScale 1 and a screen 1024 wide: offset 0 gives 180 + (1024 - 346) = 858,
 		// and offset 1 gives 180.
 		float dPadX = 180 * GUIController.nScale + ((1 - dPadXOffset) * (Screen.width - 346 * GUIController.nScale));
-		Vector3 center = ((UISprite)GUIController.dPad[0]).position;
+		Vector3 center = GUIController.dPad[0].position;
 		center.x = dPadX;
-		((UISprite)GUIController.dPad[0]).position = center;
+		GUIController.dPad[0].position = center;
 		dPadX = 180 * GUIController.nScale + ((1 - dPadXOffset) * (Screen.width - 346 * GUIController.nScale));
-		center = ((UISprite)GUIController.dPad[1]).position;
+		center = GUIController.dPad[1].position;
 		center.x = dPadX;
-		((UISprite)GUIController.dPad[1]).position = center;
+		GUIController.dPad[1].position = center;
 		dPadX = 5 * GUIController.nScale + ((1 - dPadXOffset) * (Screen.width - 346 * GUIController.nScale));
-		center = ((UISprite)GUIController.dPad[2]).position;
+		center = GUIController.dPad[2].position;
 		center.x = dPadX;
-		((UISprite)GUIController.dPad[2]).position = center;
+		GUIController.dPad[2].position = center;
 		dPadX = 5 * GUIController.nScale + ((1 - dPadXOffset) * (Screen.width - 346 * GUIController.nScale));
-		center = ((UISprite)GUIController.dPad[3]).position;
+		center = GUIController.dPad[3].position;
 		center.x = dPadX;
-		((UISprite)GUIController.dPad[3]).position = center;
+		GUIController.dPad[3].position = center;
 		// Extra width is shared between the rows of icons, capped at 20 per step so wide screens
 		// do not spread them too far.
 		float widthAddition = Mathf.Clamp(GUIController.nWidthExtra / 4, 0, 20);
@@ -191,20 +191,20 @@ public class GameData : MonoBehaviour
 			center.x = dPadX;
 			GUIController.keyGUI[i].position = center;
 			dPadX = (1 - dPadXOffset) * ((318 + 12 * i) * GUIController.nScale + 2 * widthAddition) + dPadXOffset * (Screen.width - 2 * widthAddition - (410 + 12 * (3 - i)) * GUIController.nScale);
-			center = ((UISprite)GUIController.seedGUI[i]).position;
+			center = GUIController.seedGUI[i].position;
 			center.x = dPadX;
-			((UISprite)GUIController.seedGUI[i]).position = center;
+			GUIController.seedGUI[i].position = center;
 		}
 
 		dPadX = (1 - dPadXOffset) * (458 * GUIController.nScale + 3 * widthAddition) + dPadXOffset * (Screen.width - 3 * widthAddition - 582 * GUIController.nScale);
-		center = ((UISprite)GUIController.axeGUI).position;
+		center = GUIController.axeGUI.position;
 		center.x = dPadX;
-		((UISprite)GUIController.axeGUI).position = center;
+		GUIController.axeGUI.position = center;
 		dPadX = (1 - dPadXOffset) * Mathf.Clamp(GUIController.nWidthExtra / 2, 0, 10) + dPadXOffset * (Screen.width - 166 * GUIController.nScale - Mathf.Clamp(GUIController.nWidthExtra / 2, 0, 10));
-		center = ((UISprite)GUIController.lawnmowerButton).position;
+		center = GUIController.lawnmowerButton.position;
 		center.x = dPadX;
-		((UISprite)GUIController.lawnmowerButton).position = center;
-		GUIController.optionAutoCamera.state = (int)PlayerPrefs.GetInt("Options: Auto Camera");
+		GUIController.lawnmowerButton.position = center;
+		GUIController.optionAutoCamera.state = PlayerPrefs.GetInt("Options: Auto Camera");
 		// Saved state 0 means auto-centring is on.
 		if (GUIController.optionAutoCamera.state == 0)
 		{
@@ -287,7 +287,7 @@ public class GameData : MonoBehaviour
 			if (LawnMowerStats.nTotalMoves < nMoves[nArcadeLevel] || nMoves[nArcadeLevel] == 0)
 			{
 				nMedalEarned[nArcadeLevel] = nCurrentMedal;
-				PlayerPrefs.SetInt("Moves Level " + nArcadeLevel, (int)LawnMowerStats.nTotalMoves);
+				PlayerPrefs.SetInt("Moves Level " + nArcadeLevel, LawnMowerStats.nTotalMoves);
 				nMoves[nArcadeLevel] = LawnMowerStats.nTotalMoves;
 			}
 		}
@@ -302,19 +302,12 @@ public class GameData : MonoBehaviour
 	/// </summary>
 	public static void ResetPlayerPosition(int nGridPos)
 	{
-		int new_x;
-		Vector3 temp;
-		Vector3 temp1;
 		if (goPlayerObject)
 		{
-			new_x = Functions.FindXPosition(nGridPos);
-			temp = goPlayerObject.transform.position;
-			temp.x = new_x;
+			Vector3 temp = goPlayerObject.transform.position;
+			temp.x = Functions.FindXPosition(nGridPos);
+			temp.y = Functions.FindYPosition(nGridPos);
 			goPlayerObject.transform.position = temp;
-			new_x = Functions.FindYPosition(nGridPos);
-			temp1 = goPlayerObject.transform.position;
-			temp1.y = new_x;
-			goPlayerObject.transform.position = temp1;
 		}
 
 		Movement.nGridPosition = nGridPos;
@@ -325,19 +318,12 @@ public class GameData : MonoBehaviour
 
 	public static void ResetLawnmowerPosition(int nGridPos)
 	{
-		int new_x;
-		Vector3 temp;
-		Vector3 temp1;
 		if (goLawnmowerObject)
 		{
-			new_x = Functions.FindXPosition(nGridPos);
-			temp = goLawnmowerObject.transform.position;
-			temp.x = new_x;
+			Vector3 temp = goLawnmowerObject.transform.position;
+			temp.x = Functions.FindXPosition(nGridPos);
+			temp.y = Functions.FindYPosition(nGridPos);
 			goLawnmowerObject.transform.position = temp;
-			new_x = Functions.FindYPosition(nGridPos);
-			temp1 = goLawnmowerObject.transform.position;
-			temp1.y = new_x;
-			goLawnmowerObject.transform.position = temp1;
 		}
 
 		// This mirrors ResetPlayerPosition, but it updates the Follow state and does not recolour
@@ -416,17 +402,10 @@ public class LawnMowerStats : MonoBehaviour
 	/// </summary>
 	public virtual void SetPosition()
 	{
-		int new_x;
-		Vector3 temp;
-		Vector3 temp1;
-		new_x = 0;
-		temp = transform.position;
-		temp.x = new_x;
+		Vector3 temp = transform.position;
+		temp.x = 0;
+		temp.y = 0;
 		transform.position = temp;
-		new_x = 0;
-		temp1 = transform.position;
-		temp1.y = new_x;
-		transform.position = temp1;
 		Movement.nGridPosition = 0;
 	}
 }
