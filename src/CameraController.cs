@@ -33,7 +33,7 @@ public class CameraController : MonoBehaviour
         vEnd = vStart;
         if (UnityEngine.Screen.width > 1000)
         {
-            goMainCamera.orthographicSize = (float)60;
+            goMainCamera.orthographicSize = 60;
         }
     }
 
@@ -65,23 +65,14 @@ public class CameraController : MonoBehaviour
                 else
                 {
                     vPlayerPos = GameData.goPlayerObject.transform.position;
-                    Vector2 v = default(Vector2);
                     // The lerp factor reaches 1 after 0.4 s (2.5 x 0.4), after which the camera
                     // sits exactly on the player.
-                    v = Vector2.Lerp(vStartPosition, vPlayerPos, (2.5f * (Time.time - fLerpStartTime)));
-                    float fNewX;
-                    Vector3 vNewPosX;
-                    fNewX = v.x;
-                    vNewPosX = transform.position;
-                    vNewPosX.x = fNewX;
-                    transform.position = vNewPosX;
-                    float fNewY;
-                    Vector3 vNewPosY;
-                    fNewY = v.y;
-                    vNewPosY = transform.position;
-                    vNewPosY.y = fNewY;
-                    transform.position = vNewPosY;
-                    Vector2 vCameraPos = (Vector2)transform.position;
+                    Vector2 v = Vector2.Lerp(vStartPosition, vPlayerPos, (2.5f * (Time.time - fLerpStartTime)));
+                    Vector3 vNewPos = transform.position;
+                    vNewPos.x = v.x;
+                    vNewPos.y = v.y;
+                    transform.position = vNewPos;
+                    Vector2 vCameraPos = transform.position;
                     // The exact comparison only succeeds once the factor is clamped to 1 and the
                     // camera equals the player position, which ends the glide.
                     if (vCameraPos == vPlayerPos)
@@ -95,14 +86,10 @@ public class CameraController : MonoBehaviour
 
     public virtual void _SpawningComplete(MessageSpawningComplete msg)
     {
-        float fPlayerX = GameData.goPlayerObject.transform.position.x;
-        Vector3 vPosX = transform.position;
-        vPosX.x = fPlayerX;
-        transform.position = vPosX;
-        float fPlayerY = GameData.goPlayerObject.transform.position.y;
-        Vector3 vPosY = transform.position;
-        vPosY.y = fPlayerY;
-        transform.position = vPosY;
+        Vector3 vPos = transform.position;
+        vPos.x = GameData.goPlayerObject.transform.position.x;
+        vPos.y = GameData.goPlayerObject.transform.position.y;
+        transform.position = vPos;
     }
 
     public virtual void _CenterCameraOnPlayer(MessageCenterCameraOnPlayer msg)
@@ -121,23 +108,17 @@ public class CameraController : MonoBehaviour
             }
             if (Mathf.Abs(nDeltaX) > (16 + (nMultiply * GameData.nIsoGridSize)) + Mathf.Clamp(GUIController.nWidthExtra / 16, 0, 32))
             {
-                float fNewX;
-                Vector3 vNewPosX;
+                Vector3 vNewPosX = transform.position;
                 // Steps two grid units toward the player along X; nDeltaX is nonzero here because
                 // it is above a non-negative threshold.
-                fNewX = transform.position.x + (nDeltaX / Mathf.Abs(nDeltaX)) * GameData.nIsoGridSize * 2;
-                vNewPosX = transform.position;
-                vNewPosX.x = fNewX;
+                vNewPosX.x += (nDeltaX / Mathf.Abs(nDeltaX)) * GameData.nIsoGridSize * 2;
                 transform.position = vNewPosX;
             }
             if (Mathf.Abs(nDeltaY) > (8 + (nMultiply * GameData.nIsoGridSize / 2)) + Mathf.Clamp(GUIController.nHeightExtra / 16, 0, 32))
             {
-                float fNewY;
-                Vector3 vNewPosY;
+                Vector3 vNewPosY = transform.position;
                 // Y steps by one grid unit, half of the X step, matching the isometric ratio.
-                fNewY = transform.position.y + (nDeltaY / Mathf.Abs(nDeltaY)) * GameData.nIsoGridSize;
-                vNewPosY = transform.position;
-                vNewPosY.y = fNewY;
+                vNewPosY.y += (nDeltaY / Mathf.Abs(nDeltaY)) * GameData.nIsoGridSize;
                 transform.position = vNewPosY;
             }
         }
@@ -165,28 +146,24 @@ public class CameraController : MonoBehaviour
         float fSize = goMainCamera.orthographicSize;
         if (fSize == 40)
         {
-            goMainCamera.orthographicSize = (float)60;
+            goMainCamera.orthographicSize = 60;
         }
         else if (fSize == 60)
         {
-            goMainCamera.orthographicSize = (float)80;
+            goMainCamera.orthographicSize = 80;
         }
         else if (fSize == 80)
         {
-            goMainCamera.orthographicSize = (float)40;
+            goMainCamera.orthographicSize = 40;
         }
     }
 
     public virtual void _MoveCamera(MessageMoveCamera msg)
     {
-        float fNewX = goMainCamera.transform.position.x + msg.nDisplacementX;
-        Vector3 vPosX = goMainCamera.transform.position;
-        vPosX.x = fNewX;
-        goMainCamera.transform.position = vPosX;
-        float fNewY = goMainCamera.transform.position.y + msg.nDisplacementY;
-        Vector3 vPosY = goMainCamera.transform.position;
-        vPosY.y = fNewY;
-        goMainCamera.transform.position = vPosY;
+        Vector3 vPos = goMainCamera.transform.position;
+        vPos.x += msg.nDisplacementX;
+        vPos.y += msg.nDisplacementY;
+        goMainCamera.transform.position = vPos;
     }
 
     public virtual void Main()
