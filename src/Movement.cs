@@ -113,9 +113,8 @@ public class Movement : MonoBehaviour
 		MovementControl(msg.nDirectionalValue);
 	}
 
-	public virtual void MovementControl(int nDirection)
+	public virtual void MovementControl(int nMove)
 	{
-		int nMove = nDirection;
 		//Move Player
 		if (GameData.nGameState == 11 && Time.timeScale > 0 && GameData.nLevelComplete == -1 && nMove != 0)
 		{
@@ -170,44 +169,43 @@ public class Movement : MonoBehaviour
 
 	public virtual void MovementGoodToGo(int nDir)
 	{
-		int nMagnitude = 4;
+		int nMagnitude = GameData.nIsoGridSize;
 		
 		int nVertical = 0;
 		int nHorizontal = 0;
 		//Set Horizontal and Vertical Transforms
 		float fHorz = 0;
 		float fVert = 0;
-		int c = nDir;
 		
 		// Each grid step is a diagonal on screen: x changes by 8 units (4 × 2) and y by 4 units (4
 		// × 1), for example Up gives x+8, y+4.
-		if(c == GameData.nDirectionalValue[0])
+		if(nDir == GameData.nDirectionalValue[0])
 		{
-			nVertical = 2;
-			nHorizontal = 1;
+			nHorizontal = 2;
+			nVertical = 1;
 		}
-		else if (c == GameData.nDirectionalValue[1])
+		else if (nDir == GameData.nDirectionalValue[1])
 		{
-			nVertical = 2;
-			nHorizontal = -1;
+			nHorizontal = 2;
+			nVertical = -1;
 		}
-		else if (c == GameData.nDirectionalValue[2])
+		else if (nDir == GameData.nDirectionalValue[2])
 		{
-			nVertical = -2;
-			nHorizontal = -1;
+			nHorizontal = -2;
+			nVertical = -1;
 		}
-		else if (c == GameData.nDirectionalValue[3])
+		else if (nDir == GameData.nDirectionalValue[3])
 		{
-			nVertical = -2;
-			nHorizontal = 1;
+			nHorizontal = -2;
+			nVertical = 1;
 		}
 		//Move player Grid reference
 		nGridPosition += nDir;
 		
 		//Move GameObject
-		fHorz = transform.position.x + (nMagnitude * nVertical);
+		fHorz = transform.position.x + (nMagnitude * nHorizontal);
 	    transform.position = new Vector3(fHorz, transform.position.y, transform.position.z);
-		fVert = transform.position.y + (nMagnitude * nHorizontal);
+		fVert = transform.position.y + (nMagnitude * nVertical);
 	    transform.position = new Vector3(transform.position.x, fVert, transform.position.z);
 		//set draw depth
 		int nDepth = (nGridPosition / GameData.nSize + 1 + (nGridPosition % GameData.nSize + 1)) * 10 + 9;
