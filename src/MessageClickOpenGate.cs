@@ -22,14 +22,14 @@ public class MessageClickOpenGate : Message {
     /// <summary>
     /// Sets at most one direction flag; any other string sets none. bOpenAll is always false here.
     /// </summary>
-    public MessageClickOpenGate(string @string) : base("clickOpenGate") {
-        if (@string == "up") {
+    public MessageClickOpenGate(string sDirection) : base("clickOpenGate") {
+        if (sDirection == "up") {
             bUp = true;
-        } else if (@string == "right") {
+        } else if (sDirection == "right") {
             bRight = true;
-        } else if (@string == "down") {
+        } else if (sDirection == "down") {
             bDown = true;
-        } else if (@string == "left") {
+        } else if (sDirection == "left") {
             bLeft = true;
         }
         bOpenAll = false;

@@ -180,7 +180,7 @@ public class SpriteController : MonoBehaviour
 				case "FenceWest":
 					vUV = vFenceUV[1,Random.Range(0,2)];
 					layer = 3;
-					nDrawOffset = 61;
+					nDrawOffset = GameData.nSize;
 					break;
 				case "FenceEast":
 					vUV = vFenceUV[0,Random.Range(0,2)];
@@ -226,7 +226,7 @@ public class SpriteController : MonoBehaviour
 			// vUV stays null for an unlisted tag, and this unboxing cast throws in that case.
 			spObject.lowerLeftUV = (Vector2)vUV;
 			// Same diagonal ordering as the player, shifted by nDrawOffset. Fences use an offset
-			// of 61 or 1 so they sort with a neighbouring cell. Example: size 10, position 23,
+			// of nSize (a row) or 1 so they sort with a neighbouring cell. Example: size 10, position 23,
 			// offset 1 gives (2+1+4+1)*10+layer = 80+layer.
 			int drawLayer = ((nGridPos + nDrawOffset) / GameData.nSize + 1 + ((nGridPos + nDrawOffset) % GameData.nSize + 1)) * 10 + layer;
 			spObject.drawLayer = drawLayer;
@@ -287,7 +287,6 @@ public class SpriteController : MonoBehaviour
 		if(spObject != null)
 			spObject.SetColor(cTempColor);
 		
-		spObject = null;
 		spObject = Spawner.tObjectSprites[msg.nGridPosition];
 		
 		if(spObject != null)

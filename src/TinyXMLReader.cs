@@ -12,7 +12,6 @@ public class TinyXMLReader {
     public bool isOpeningTag;
     public String content;
     public TinyXMLReader(String aXmlString) {
-        xmlString = String.Empty;
         tagName = String.Empty;
         content = String.Empty;
         xmlString = aXmlString;
