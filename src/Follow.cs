@@ -64,7 +64,7 @@ public class Follow : MonoBehaviour {
 		// Draw layer rises with row plus column so tiles further down the screen draw on top.
 		// Example with nSize 20 and position 45: (2+1+5+1)*10+9 = 99.
 		int layerDepth = (nGridPosition / GameData.nSize + 1 + (nGridPosition % GameData.nSize + 1)) * 10 + 9;
-		GameData.goLawnmowerSprite.drawLayer = layerDepth;
+		GameData.spLawnmowerSprite.drawLayer = layerDepth;
 	}
 		
 	public virtual void MovementControl() {}

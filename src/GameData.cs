@@ -67,10 +67,10 @@ public class GameData : MonoBehaviour
 	public static GameObject goLawnmowerObject;
 
 	[NonSerialized]
-	public static Sprite goPlayerSprite;
+	public static Sprite spPlayerSprite;
 
 	[NonSerialized]
-	public static Sprite goLawnmowerSprite;
+	public static Sprite spLawnmowerSprite;
 
 	[NonSerialized]
 	public static bool bSpawned;

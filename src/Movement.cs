@@ -209,7 +209,7 @@ public class Movement : MonoBehaviour
 	    transform.position = new Vector3(transform.position.x, fVert, transform.position.z);
 		//set draw depth
 		int nDepth = (nGridPosition / GameData.nSize + 1 + (nGridPosition % GameData.nSize + 1)) * 10 + 9;
-		GameData.goPlayerSprite.drawLayer = nDepth;
+		GameData.spPlayerSprite.drawLayer = nDepth;
 		
 		bHasMoved = true;
 		

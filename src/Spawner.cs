@@ -110,12 +110,12 @@ public class Spawner : MonoBehaviour {
             }
             // Player and mower sprites are only hidden here; SpawnTiles shows and repositions them
             // again. Facing resets to 1.
-            if (GameData.goPlayerSprite != null) {
-                GameData.goPlayerSprite.hidden = true;
+            if (GameData.spPlayerSprite != null) {
+                GameData.spPlayerSprite.hidden = true;
                 Movement.nFacingDirection = 1;
             }
-            if (GameData.goLawnmowerSprite != null) {
-                GameData.goLawnmowerSprite.hidden = true;
+            if (GameData.spLawnmowerSprite != null) {
+                GameData.spLawnmowerSprite.hidden = true;
                 Follow.nFacingDirection = 1;
             }
             GameData.nGrassRemaining = 0;

@@ -112,26 +112,26 @@ public class SpriteController : MonoBehaviour
 		{
 			spPlayer = SM.AddSprite(GameData.goPlayerObject,1,1,0,0,128,256,false);
 			spPlayer.lowerLeftUV = vPlayerUV[2];
-			GameData.goPlayerSprite = spPlayer;
+			GameData.spPlayerSprite = spPlayer;
 			spPlayer = SM.AddSprite(GameData.goLawnmowerObject,1,1,0,0,128,256,false);
 			spPlayer.lowerLeftUV = vLawnmowerUV[1];
-			GameData.goLawnmowerSprite = spPlayer;
+			GameData.spLawnmowerSprite = spPlayer;
 		
 			GameData.bSpawned = true;
 		}
 		else
 		{
-			GameData.goPlayerSprite.hidden = false;
-			GameData.goLawnmowerSprite.hidden = false;
+			GameData.spPlayerSprite.hidden = false;
+			GameData.spLawnmowerSprite.hidden = false;
 		}
 		
 		// Draw layer grows with row plus column, so tiles further down and right draw over earlier
 		// ones; the trailing 9 puts the player above every item layer (0–5, 10 wraps into the next
 		// diagonal). Example: size 10, position 23 gives (2+1+3+1)*10+9 = 79.
-		GameData.goPlayerSprite.drawLayer = ((Movement.nGridPosition / GameData.nSize) + 1 + (Movement.nGridPosition % GameData.nSize + 1)) * 10 + 9;
+		GameData.spPlayerSprite.drawLayer = ((Movement.nGridPosition / GameData.nSize) + 1 + (Movement.nGridPosition % GameData.nSize + 1)) * 10 + 9;
 		// The mower uses the same diagonal formula but with its own grid position, so it can sit
 		// on a different diagonal than the player.
-		GameData.goLawnmowerSprite.drawLayer = ((Follow.nGridPosition / GameData.nSize) + 1 + (Follow.nGridPosition % GameData.nSize + 1)) * 10 + 9;
+		GameData.spLawnmowerSprite.drawLayer = ((Follow.nGridPosition / GameData.nSize) + 1 + (Follow.nGridPosition % GameData.nSize + 1)) * 10 + 9;
 		SpriteController.HandlePlayerSprites(Movement.nFacingDirection);
 	}
 	
@@ -322,8 +322,8 @@ public class SpriteController : MonoBehaviour
 		
 		if(Movement.bMoveMower)
 		{
-			GameData.goLawnmowerSprite.hidden = true;
-			GameData.goPlayerSprite.lowerLeftUV = vPlayerPushUV[nDirection];
+			GameData.spLawnmowerSprite.hidden = true;
+			GameData.spPlayerSprite.lowerLeftUV = vPlayerPushUV[nDirection];
 		}
 		else
 		{
@@ -332,18 +332,18 @@ public class SpriteController : MonoBehaviour
 			if(GameData.goPlayerObject.transform.position != GameData.goLawnmowerObject.transform.position ||
 				Movement.nGridPosition != Follow.nGridPosition)
 			{
-				GameData.goLawnmowerSprite.hidden = false;
-				GameData.goLawnmowerSprite.lowerLeftUV = vLawnmowerUV[Functions.FacingToDirection(Follow.nFacingDirection)];
-				GameData.goPlayerSprite.lowerLeftUV = vPlayerUV[nDirection];
+				GameData.spLawnmowerSprite.hidden = false;
+				GameData.spLawnmowerSprite.lowerLeftUV = vLawnmowerUV[Functions.FacingToDirection(Follow.nFacingDirection)];
+				GameData.spPlayerSprite.lowerLeftUV = vPlayerUV[nDirection];
 			}
 			else
 			{
-				GameData.goLawnmowerSprite.hidden = true;
+				GameData.spLawnmowerSprite.hidden = true;
 				// The mower takes on the player's facing so it points the same way once they
 				// separate.
 				Follow.nFacingDirection = nFacing;
-				GameData.goLawnmowerSprite.lowerLeftUV = vLawnmowerUV[nDirection];
-				GameData.goPlayerSprite.lowerLeftUV = vPlayerLMUV[nDirection];
+				GameData.spLawnmowerSprite.lowerLeftUV = vLawnmowerUV[nDirection];
+				GameData.spPlayerSprite.lowerLeftUV = vPlayerLMUV[nDirection];
 			}
 		}
 	}

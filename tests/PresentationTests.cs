@@ -38,13 +38,13 @@ public class PresentationTests : SceneTest
 	public void ThePlayersSpriteFollowsFacingAndTheMower()
 	{
 		Run("tap levelButtons 0", "Down");
-		Sprite player = GameData.goPlayerSprite;
+		Sprite player = GameData.spPlayerSprite;
 		Assert.Equal(SpriteController.vPlayerUV[2], player.lowerLeftUV);
 		Assert.Equal((4 + 1 + 4 + 1) * 10 + 9, player.drawLayer);
-		Assert.False(GameData.goLawnmowerSprite.hidden);
+		Assert.False(GameData.spLawnmowerSprite.hidden);
 		Run("Up", "Left");
 		Assert.Equal(SpriteController.vPlayerLMUV[3], player.lowerLeftUV);
-		Assert.True(GameData.goLawnmowerSprite.hidden);
+		Assert.True(GameData.spLawnmowerSprite.hidden);
 		Run("Space", "Right");
 		Assert.Equal(SpriteController.vPlayerPushUV[1], player.lowerLeftUV);
 	}
